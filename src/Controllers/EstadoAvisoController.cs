@@ -1,0 +1,32 @@
+using Ralsano.Helpers;
+using Ralsano.Models;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web.Mvc;
+
+namespace Ralsano.Controllers
+{
+    public class EstadoAvisoController : Controller
+    {
+        // GET: EstadoAviso
+        [HttpGet]
+        public IEnumerable<SelectListItem> ObtenerListaEstadoAviso()
+        {
+            RalsaNoDBEntities db = new RalsaNoDBEntities();
+            return new SelectList(db.EstadosAviso.Select(a => new { a.IdEstado, a.Descripcion }),
+                "IdEstado", "Descripcion");
+        }
+
+        [HttpGet]
+        public IEnumerable<SelectListItem> ObtenerListaEstadoAvisoConTodos()
+        {
+            RalsaNoDBEntities db = new RalsaNoDBEntities();
+            // The extra row exists only in memory and is never added to the context.
+            EstadosAviso todosItem = new EstadosAviso();
+            todosItem.IdEstado = 0;
+            todosItem.Descripcion = "Todos";
+            return new SelectList(db.EstadosAviso.Select(a => a).AsEnumerable().InsertaFila(todosItem),
+                "IdEstado", "Descripcion");
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using Ralsano.Models;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web.Mvc;
+
+namespace Ralsano.Controllers
+{
+    /// <summary>
+    /// Fills the currency drop-down; the query runs only when the list is enumerated.
+    /// </summary>
+    public class MonedasController : Controller
+    {
+        // GET: Monedas
+        [HttpGet]
+        public IEnumerable<SelectListItem> ObtenerListaMonedas()
+        {
+            RalsaNoDBEntities db = new RalsaNoDBEntities();
+            return new SelectList(db.Moneda.Select(a => new { a.IdMoneda, a.Descripcion }),
+                "IdMoneda", "Descripcion");
+        }
+    }
+}

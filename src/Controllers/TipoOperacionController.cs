@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+using Ralsano.Models;
+
+
+namespace Ralsano.Controllers
+{
+    public class TipoOperacionController : Controller
+    {
+        [HttpGet]
+        public IEnumerable<SelectListItem> ObtenerListaTipoOperacion()
+        {
+            var seaccion = new RalsaNoDBEntities();
+            var query = seaccion.TipoAviso.Select(a => new { IdTipoAviso = a.IdTipoAviso, Descripcion = a.Descripcion });
+            return new SelectList(query, "IdTipoAviso", "Descripcion");
+        }
+    }
+}

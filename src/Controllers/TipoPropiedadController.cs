@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+using Ralsano.Models;
+
+namespace Ralsano.Controllers
+{
+    public class TipoPropiedadController : Controller
+    {
+        [HttpGet]
+        public IEnumerable<SelectListItem> ObtenerListaTipoPropiedad()
+        {
+            var seaccion = new RalsaNoDBEntities();
+            var query = seaccion.TipoPropiedad.Select(a => new { IdTipoPropiedad = a.IdTipoPropiedad, Descripcion = a.Descripcion });
+            return new SelectList(query, "IdTipoPropiedad", "Descripcion");
+        }
+    }
+}
