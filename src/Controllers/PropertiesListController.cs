@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using Ralsano.Models.DataManager;
 using Ralsano.Models;
 using PagedList;
 

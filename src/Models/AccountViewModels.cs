@@ -1,5 +1,4 @@
 using System.ComponentModel.DataAnnotations;
-using Microsoft.Owin.Security;
 
 namespace Ralsano.Models
 {
