@@ -20,7 +20,7 @@ if [ "${1:-}" = test ]; then
   export SQLSERVER_DB="$RUN/test.db"
   rm -f "$SQLSERVER_DB"*
 fi
-python3 ${SQLSERVER_CMD:-stubs/sqlserver/server.py} &
+python3 stubs/sqlserver/server.py &
 pids+=($!)
 
 fastcgi-mono-server4 /applications=/:"$ROOT/src" /socket=tcp:127.0.0.1:$FASTCGI_PORT /printlog=false >"$RUN/fastcgi.log" 2>&1 &
