@@ -46,8 +46,8 @@ namespace Ralsano.Controllers
                         //Server database path to save
                         string dbPath = ImagesSection.ImagesPath + propertyId.ToString() + @"\" + fileName;
                         //Server save in disk path
-                        string savePath = HostingEnvironment.ApplicationPhysicalPath + ImagesSection.ImagesPathSaveAs +
-                                          propertyId.ToString() + @"\";
+                        string savePath = (HostingEnvironment.ApplicationPhysicalPath + ImagesSection.ImagesPathSaveAs +
+                                          propertyId.ToString() + @"\").Replace('\\', Path.DirectorySeparatorChar);
                         if (!Directory.Exists(savePath))
                         {
                             Directory.CreateDirectory(savePath);
@@ -117,8 +117,8 @@ namespace Ralsano.Controllers
                     //Server database path to save
                     string dbPath = ImagesSection.ImagesPath + IdPropiedad.ToString() + @"\" + fileName;
                     //Server save in disk path
-                    string savePath = HostingEnvironment.ApplicationPhysicalPath + ImagesSection.ImagesPathSaveAs +
-                                      IdPropiedad.ToString() + @"\";
+                    string savePath = (HostingEnvironment.ApplicationPhysicalPath + ImagesSection.ImagesPathSaveAs +
+                                      IdPropiedad.ToString() + @"\").Replace('\\', Path.DirectorySeparatorChar);
                     if (!Directory.Exists(savePath))
                     {
                         Directory.CreateDirectory(savePath);
