@@ -11,6 +11,7 @@ namespace Ralsano.Tests
     /// Llamadas en proceso de los controladores contra la base del stand-in, con las cadenas de
     /// conexión del Web.config del sitio.
     /// </summary>
+    [Collection("BaseDeDatos")]
     public class BaseDeDatosTests
     {
         /// <summary>

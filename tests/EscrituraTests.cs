@@ -41,12 +41,16 @@ namespace Ralsano.Tests
             return cuerpo;
         }
 
-        /// <summary>Un aviso necesita sus servicios: campos Servicios.* o un IdServicio existente.</summary>
+        /// <summary>
+        /// Guarda un aviso con valores por omisión que los campos dados reemplazan. Un aviso necesita sus
+        /// servicios: campos Servicios.* o un IdServicio existente.
+        /// </summary>
         internal static int PostAviso(params string[] campos)
         {
             var servicios = campos.Any(c => c.StartsWith("Servicios.") || c.StartsWith("IdServicio=")) ? new string[0] : new[] { "Servicios.Luz=true" };
-            return int.Parse(Post("/Property/SaveProperty", new[] { "Titulo=Casa", "Precio=120000", "IdMoneda=2", "IdEstadoAviso=1",
-                "IdTipoAviso=2", "IdCiudad=2", "Comentarios=Casa de prueba" }.Concat(servicios).Concat(campos).ToArray()));
+            var porOmision = new[] { "Titulo=Casa", "Precio=120000", "IdMoneda=2", "IdEstadoAviso=1", "IdTipoAviso=2", "IdCiudad=2", "Comentarios=Casa de prueba" };
+            var todos = porOmision.Where(d => !campos.Any(c => c.Split('=')[0] == d.Split('=')[0])).Concat(servicios).Concat(campos);
+            return int.Parse(Post("/Property/SaveProperty", todos.ToArray()));
         }
 
         private static Propiedades Leer(int id) { return new PropertyController().GetPropiedadPorId(id); }

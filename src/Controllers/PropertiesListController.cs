@@ -83,10 +83,10 @@ namespace Ralsano.Controllers
                 Combos = combos
             };
 
+            Session[Constants.SessionNames.SortOption] = sortOption;
+
             oViewModel.Layout_List_IsActive = Convert.ToBoolean(Session[Constants.SessionNames.LayoutListMode]);
             oViewModel.Sort_Option = Convert.ToString(Session[Constants.SessionNames.SortOption]);
-
-            Session[Constants.SessionNames.SortOption] = sortOption;
 
             //Finalmente hay que definir si debo devolver la vista completa o una parcial (cuando es por ajax):
             if (Request.IsAjaxRequest())
@@ -170,10 +170,10 @@ namespace Ralsano.Controllers
                 Combos = combos
             };
 
+            Session[Constants.SessionNames.SortOption] = sortOption;
+
             oViewModel.Layout_List_IsActive = Convert.ToBoolean(Session[Constants.SessionNames.LayoutListMode]);
             oViewModel.Sort_Option = Convert.ToString(Session[Constants.SessionNames.SortOption]);
-
-            Session[Constants.SessionNames.SortOption] = sortOption;
             Session[Constants.SessionNames.FiltrosUsados] = jsonData;
 
             //Finalmente hay que definir si debo devolver la vista completa o una parcial (cuando es por ajax):
@@ -247,10 +247,10 @@ namespace Ralsano.Controllers
                 Combos = combos
             };
 
+            Session[Constants.SessionNames.SortOption] = sortOption;
+
             oViewModel.Layout_List_IsActive = Convert.ToBoolean(Session[Constants.SessionNames.LayoutListMode]);
             oViewModel.Sort_Option = Convert.ToString(Session[Constants.SessionNames.SortOption]);
-
-            Session[Constants.SessionNames.SortOption] = sortOption;
             Session[Constants.SessionNames.FiltrosUsados] = jsonData;
 
             //Finalmente hay que definir si debo devolver la vista completa o una parcial (cuando es por ajax):
