@@ -322,13 +322,13 @@ class Session(socketserver.BaseRequestHandler):
             if header[1] & 0x01:
                 return header[0], payload
 
-    def send(self, payload, packet_type=0x04):
+    def send(self, payload):
         step = PACKET_SIZE - 8
         for start in range(0, max(len(payload), 1), step):
             chunk = payload[start:start + step]
             last = start + step >= len(payload)
             self.packet_id = (self.packet_id + 1) % 256
-            self.request.sendall(struct.pack('>BBHHBB', packet_type, 1 if last else 0, len(chunk) + 8, 0,
+            self.request.sendall(struct.pack('>BBHHBB', 0x04, 1 if last else 0, len(chunk) + 8, 0,
                                              self.packet_id, 0) + chunk)
 
     def handle(self):
@@ -383,7 +383,8 @@ class Session(socketserver.BaseRequestHandler):
         return out or done(tok, 0), True
 
     def sql_batch(self, data):
-        return self.execute(data[struct.unpack('<I', data[:4])[0]:].decode('utf-16-le'), {}, False)[0]
+        r = skip_all_headers(data)
+        return self.execute(r.data[r.pos:].decode('utf-16-le'), {}, False)[0]
 
     def rpc(self, data):
         r = skip_all_headers(data)
