@@ -120,29 +120,33 @@ CREATE TABLE [dbo].[Imagenes] (
 );
 GO
 
--- Datos de referencia. Los ids 1 de Ciudad y TipoAviso significan "sin filtro" en la búsqueda.
+-- Datos de referencia. Los ids 0 de Ciudad y TipoAviso (eTipoAviso.TODOS) significan "sin filtro" en la búsqueda.
 
 INSERT INTO [dbo].[EstadosAviso] ([Descripcion]) VALUES
     (N'ACTIVO'),
     (N'SUSPENDIDO'),
     (N'BAJA');
 
-INSERT INTO [dbo].[TipoAviso] ([Descripcion]) VALUES
-    (N'TODOS'),
-    (N'VENTA'),
-    (N'ALQUILER');
+SET IDENTITY_INSERT [dbo].[TipoAviso] ON;
+INSERT INTO [dbo].[TipoAviso] ([IdTipoAviso], [Descripcion]) VALUES
+    (0, N'TODOS'),
+    (1, N'VENTA'),
+    (2, N'ALQUILER');
+SET IDENTITY_INSERT [dbo].[TipoAviso] OFF;
 
 INSERT INTO [dbo].[Moneda] ([Descripcion]) VALUES
     (N'Peso'),
     (N'Dólar'),
     (N'Euro');
 
-INSERT INTO [dbo].[Ciudad] ([NombreCiudad], [CodigoPostal]) VALUES
-    (N'Todos los barrios', NULL),
-    (N'Palermo', 1425),
-    (N'Belgrano', 1428),
-    (N'Caballito', 1405),
-    (N'Recoleta', 1113);
+SET IDENTITY_INSERT [dbo].[Ciudad] ON;
+INSERT INTO [dbo].[Ciudad] ([IdCiudad], [NombreCiudad], [CodigoPostal]) VALUES
+    (0, N'Todos los barrios', NULL),
+    (1, N'Palermo', 1425),
+    (2, N'Belgrano', 1428),
+    (3, N'Caballito', 1405),
+    (4, N'Recoleta', 1113);
+SET IDENTITY_INSERT [dbo].[Ciudad] OFF;
 
 INSERT INTO [dbo].[Orientacion] ([Descripcion]) VALUES
     (N'Norte'),

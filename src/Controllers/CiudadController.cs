@@ -6,7 +6,7 @@ using System.Web.Mvc;
 namespace Ralsano.Controllers
 {
     /// <summary>
-    /// Fills the city drop-down with id and name pairs, read when the list is enumerated.
+    /// Fills the city drop-down with id and name pairs, read before the context is disposed.
     /// </summary>
     public class CiudadController : Controller
     {
@@ -14,10 +14,11 @@ namespace Ralsano.Controllers
         [HttpGet]
         public IEnumerable<SelectListItem> ObtenerListaCiudades()
         {
-            RalsaNoDBEntities db = new RalsaNoDBEntities();
-
-            return new SelectList(db.Ciudad.Select(a => new { a.IdCiudad, a.NombreCiudad }),
-                "IdCiudad", "NombreCiudad");
+            using (RalsaNoDBEntities db = new RalsaNoDBEntities())
+            {
+                return new SelectList(db.Ciudad.Select(a => new { a.IdCiudad, a.NombreCiudad }).ToList(),
+                    "IdCiudad", "NombreCiudad");
+            }
         }
     }
 }

@@ -24,11 +24,12 @@ namespace Ralsano.Controllers
         [HttpGet]
         public IEnumerable<SelectListItem> ObtenerListaDimensiones()
         {
-            RalsaNoDBEntities db = new RalsaNoDBEntities();
-            // SelectList wraps the query without running it, so rows are read only when the list
-            // is enumerated, after this method returns.
-            return new SelectList(db.Dimensiones.Select(a => new { a.IdDimension, a.Descripcion }),
-                "IdDimension", "Descripcion");
+            using (RalsaNoDBEntities db = new RalsaNoDBEntities())
+            {
+                // The rows are read here, before the context is disposed.
+                return new SelectList(db.Dimensiones.Select(a => new { a.IdDimension, a.Descripcion }).ToList(),
+                    "IdDimension", "Descripcion");
+            }
         }
 
         /// <summary>

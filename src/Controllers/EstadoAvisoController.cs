@@ -12,21 +12,25 @@ namespace Ralsano.Controllers
         [HttpGet]
         public IEnumerable<SelectListItem> ObtenerListaEstadoAviso()
         {
-            RalsaNoDBEntities db = new RalsaNoDBEntities();
-            return new SelectList(db.EstadosAviso.Select(a => new { a.IdEstado, a.Descripcion }),
-                "IdEstado", "Descripcion");
+            using (RalsaNoDBEntities db = new RalsaNoDBEntities())
+            {
+                return new SelectList(db.EstadosAviso.Select(a => new { a.IdEstado, a.Descripcion }).ToList(),
+                    "IdEstado", "Descripcion");
+            }
         }
 
         [HttpGet]
         public IEnumerable<SelectListItem> ObtenerListaEstadoAvisoConTodos()
         {
-            RalsaNoDBEntities db = new RalsaNoDBEntities();
-            // The extra row exists only in memory and is never added to the context.
-            EstadosAviso todosItem = new EstadosAviso();
-            todosItem.IdEstado = 0;
-            todosItem.Descripcion = "Todos";
-            return new SelectList(db.EstadosAviso.Select(a => a).AsEnumerable().InsertaFila(todosItem),
-                "IdEstado", "Descripcion");
+            using (RalsaNoDBEntities db = new RalsaNoDBEntities())
+            {
+                // The extra row exists only in memory and is never added to the context.
+                EstadosAviso todosItem = new EstadosAviso();
+                todosItem.IdEstado = 0;
+                todosItem.Descripcion = "Todos";
+                return new SelectList(db.EstadosAviso.Select(a => a).AsEnumerable().InsertaFila(todosItem).ToList(),
+                    "IdEstado", "Descripcion");
+            }
         }
     }
 }

@@ -96,6 +96,10 @@ namespace Ralsano.Controllers
                 _log.Info("Stack:" + ex.StackTrace);
                 throw new Exception(ex.Message);
             }
+            finally
+            {
+                context.Dispose();
+            }
         }
 
         /// <summary>

@@ -6,7 +6,7 @@ using System.Web.Mvc;
 namespace Ralsano.Controllers
 {
     /// <summary>
-    /// Fills the currency drop-down; the query runs only when the list is enumerated.
+    /// Fills the currency drop-down; the query runs before the context is disposed.
     /// </summary>
     public class MonedasController : Controller
     {
@@ -14,9 +14,11 @@ namespace Ralsano.Controllers
         [HttpGet]
         public IEnumerable<SelectListItem> ObtenerListaMonedas()
         {
-            RalsaNoDBEntities db = new RalsaNoDBEntities();
-            return new SelectList(db.Moneda.Select(a => new { a.IdMoneda, a.Descripcion }),
-                "IdMoneda", "Descripcion");
+            using (RalsaNoDBEntities db = new RalsaNoDBEntities())
+            {
+                return new SelectList(db.Moneda.Select(a => new { a.IdMoneda, a.Descripcion }).ToList(),
+                    "IdMoneda", "Descripcion");
+            }
         }
     }
 }

@@ -6,8 +6,8 @@ using System.Web.Mvc;
 namespace Ralsano.Controllers
 {
     /// <summary>
-    /// Fills the orientation drop-down with id and description pairs, read when the list is
-    /// enumerated.
+    /// Fills the orientation drop-down with id and description pairs, read before the context is
+    /// disposed.
     /// </summary>
     public class OrientacionController : Controller
     {
@@ -15,10 +15,11 @@ namespace Ralsano.Controllers
         [HttpGet]
         public IEnumerable<SelectListItem> ObtenerListaOrientaciones()
         {
-            RalsaNoDBEntities db = new RalsaNoDBEntities();
-
-            return new SelectList(db.Orientacion.Select(a => new { a.IdOrientacion, a.Descripcion }),
-                "IdOrientacion", "Descripcion");
+            using (RalsaNoDBEntities db = new RalsaNoDBEntities())
+            {
+                return new SelectList(db.Orientacion.Select(a => new { a.IdOrientacion, a.Descripcion }).ToList(),
+                    "IdOrientacion", "Descripcion");
+            }
         }
     }
 }

@@ -49,10 +49,10 @@ namespace Ralsano.Controllers
             // Si hay estados los utiliza como criterio.
             if (estados.Count() > 0)
             {
-                Expression<Func<Propiedades, bool>> filter = PredicateBuilderHelper.True<Propiedades>();
+                Expression<Func<Propiedades, bool>> filter = PredicateBuilderHelper.False<Propiedades>();
 
                 foreach (int estado in estados)
-                    filter = filter.And(prop => prop.IdEstadoAviso.Equals(estado));
+                    filter = filter.Or(prop => prop.IdEstadoAviso.Equals(estado));
 
                 return context.Propiedades.Where(filter).Select(props => props).ToList();
             }
@@ -72,10 +72,10 @@ namespace Ralsano.Controllers
             // Si hay estados los utiliza como criterio.
             if (estados.Count() > 0)
             {
-                Expression<Func<Propiedades, bool>> filter = PredicateBuilderHelper.True<Propiedades>();
+                Expression<Func<Propiedades, bool>> filter = PredicateBuilderHelper.False<Propiedades>();
 
                 foreach (int estado in estados)
-                    filter = filter.And(prop => prop.IdEstadoAviso.Equals(estado));
+                    filter = filter.Or(prop => prop.IdEstadoAviso.Equals(estado));
 
                 filter = filter.And(prop => prop.EsDestacado == true);
 
@@ -115,7 +115,7 @@ namespace Ralsano.Controllers
             if(jsonData != null)
             {
                 oData = JObject.Parse(jsonData);
-                sSearchTextParam = oData.searchTextParam.Value;
+                sSearchTextParam = oData.searchTextParam == null ? string.Empty : oData.searchTextParam.Value;
                 sCodigoPropiedad = oData.codigoPropiedad == null ? string.Empty : oData.codigoPropiedad.Value;
 
                 Int32.TryParse((oData.idBarrio == null ? "-1" : oData.idBarrio.Value).ToString(), out nIdBarrio);
@@ -149,7 +149,7 @@ namespace Ralsano.Controllers
 
             if (!string.IsNullOrEmpty(sSearchTextParam))
             {
-                filter = filter.And(i => i.Comentarios.ToLower().Contains(sSearchTextParam));
+                filter = filter.And(i => i.Comentarios.ToLower().Contains(sSearchTextParam.ToLower()));
             }
 
             if (!string.IsNullOrEmpty(sCodigoPropiedad))
@@ -157,12 +157,12 @@ namespace Ralsano.Controllers
                 filter = filter.And(i => i.CodigoPropiedad.ToUpper().Contains(sCodigoPropiedad.ToUpper().Trim()));
             }
 
-            if (nIdBarrio > 1)
+            if (nIdBarrio > 0)
             {
                 filter = filter.And(i => i.Ciudad.IdCiudad.Equals(nIdBarrio));
             }
 
-            if (nIdTipoAviso > 1)
+            if (nIdTipoAviso > 0)
             {
                 filter = filter.And(i => i.IdTipoAviso.Equals(nIdTipoAviso));
             }
@@ -178,14 +178,14 @@ namespace Ralsano.Controllers
             }
 
             // Filtra por precios y por moneda.         
-            if ((nMinPrecio > 0) && (nMaxPrecio > 0) && (nIdMoneda > -1))
+            if ((nMinPrecio > 0) && (nMaxPrecio > 0) && (nIdMoneda > 0))
             {
                 filter = filter.And(i => (i.Precio >= nMinPrecio && i.Precio <= nMaxPrecio) && (i.IdMoneda == nIdMoneda));
             }
 
             if (nMetrosCubiertosMax > 0)
             {
-                filter = filter.And(i => i.MetrosCubiertos >= nMetrosCubiertosMax);
+                filter = filter.And(i => i.MetrosCubiertos <= nMetrosCubiertosMax);
             }
 
             if (nIdEstadoAviso > 0)

@@ -12,9 +12,11 @@ namespace Ralsano.Controllers
         [HttpGet]
         public IEnumerable<SelectListItem> ObtenerListaTipoOperacion()
         {
-            var seaccion = new RalsaNoDBEntities();
-            var query = seaccion.TipoAviso.Select(a => new { IdTipoAviso = a.IdTipoAviso, Descripcion = a.Descripcion });
-            return new SelectList(query, "IdTipoAviso", "Descripcion");
+            using (var seaccion = new RalsaNoDBEntities())
+            {
+                var query = seaccion.TipoAviso.Select(a => new { IdTipoAviso = a.IdTipoAviso, Descripcion = a.Descripcion });
+                return new SelectList(query.ToList(), "IdTipoAviso", "Descripcion");
+            }
         }
     }
 }

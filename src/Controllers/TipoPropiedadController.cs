@@ -11,9 +11,11 @@ namespace Ralsano.Controllers
         [HttpGet]
         public IEnumerable<SelectListItem> ObtenerListaTipoPropiedad()
         {
-            var seaccion = new RalsaNoDBEntities();
-            var query = seaccion.TipoPropiedad.Select(a => new { IdTipoPropiedad = a.IdTipoPropiedad, Descripcion = a.Descripcion });
-            return new SelectList(query, "IdTipoPropiedad", "Descripcion");
+            using (var seaccion = new RalsaNoDBEntities())
+            {
+                var query = seaccion.TipoPropiedad.Select(a => new { IdTipoPropiedad = a.IdTipoPropiedad, Descripcion = a.Descripcion });
+                return new SelectList(query.ToList(), "IdTipoPropiedad", "Descripcion");
+            }
         }
     }
 }

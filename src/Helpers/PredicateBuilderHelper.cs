@@ -19,12 +19,34 @@ namespace Ralsano.Helpers
         }
 
         /// <summary>
+        /// Predicado que no cumple nadie, punto de partida para ir agregando alternativas con Or.
+        /// </summary>
+        public static Expression<Func<T, bool>> False<T>()
+        {
+            return item => false;
+        }
+
+        /// <summary>
         /// Combina dos predicados con AndAlso sobre un mismo parámetro.
         /// </summary>
         public static Expression<Func<T, bool>> And<T>(this Expression<Func<T, bool>> expr1, Expression<Func<T, bool>> expr2)
         {
+            return Combina(expr1, expr2, Expression.AndAlso);
+        }
+
+        /// <summary>
+        /// Combina dos predicados con OrElse sobre un mismo parámetro.
+        /// </summary>
+        public static Expression<Func<T, bool>> Or<T>(this Expression<Func<T, bool>> expr1, Expression<Func<T, bool>> expr2)
+        {
+            return Combina(expr1, expr2, Expression.OrElse);
+        }
+
+        private static Expression<Func<T, bool>> Combina<T>(Expression<Func<T, bool>> expr1, Expression<Func<T, bool>> expr2,
+            Func<Expression, Expression, BinaryExpression> operador)
+        {
             var cuerpo2 = new ReemplazaParametro(expr2.Parameters[0], expr1.Parameters[0]).Visit(expr2.Body);
-            return Expression.Lambda<Func<T, bool>>(Expression.AndAlso(expr1.Body, cuerpo2), expr1.Parameters);
+            return Expression.Lambda<Func<T, bool>>(operador(expr1.Body, cuerpo2), expr1.Parameters);
         }
 
         private class ReemplazaParametro : ExpressionVisitor

@@ -42,7 +42,7 @@ namespace Ralsano.Test
                 // The largest is 49999 * 99 = 4949901, which still fits in an int before the
                 // conversion.
                 prop.Precio = Convert.ToDecimal(rnd.Next(50000) * rnd.Next(100));
-                prop.Titulo = string.Format("Casa {0} ambientes Nº {0}.", i.ToString());
+                prop.Titulo = string.Format("Casa {0} ambientes Nº {1}.", cantAmbientes.ToString(), i.ToString());
                 var nroAviso = rnd.Next(4);
                 // nroAviso is 0..3 and 0 is mapped to 1, so IdTipoAviso is always 1..3, with 1
                 // drawn twice as often as 2 or 3.
@@ -61,23 +61,23 @@ namespace Ralsano.Test
                 // The total area is 10% above the covered area, for example 200 covered gives
                 // 220.0 total.
                 prop.MetrosTotales = prop.MetrosCubiertos * Convert.ToDecimal(1.1);
-                prop.Balcon = Convert.ToBoolean(rnd.Next(1));
+                prop.Balcon = Convert.ToBoolean(rnd.Next(2));
                 prop.IdTipoPropiedad = 2;
                 prop.Servicios = new Servicios
                 {
-                    Agua = Convert.ToBoolean(rnd.Next(1)),
-                    AireAcondicionado = Convert.ToBoolean(rnd.Next(1)),
-                    CalderaCentral = Convert.ToBoolean(rnd.Next(1)),
-                    CalderaIndividual = Convert.ToBoolean(rnd.Next(1)),
-                    Cloaca = Convert.ToBoolean(rnd.Next(1)),
-                    Internet = Convert.ToBoolean(rnd.Next(1)),
-                    Luz = Convert.ToBoolean(rnd.Next(1)),
-                    Gas = Convert.ToBoolean(rnd.Next(1)),
-                    Telefono = Convert.ToBoolean(rnd.Next(1)),
-                    Termotanque = Convert.ToBoolean(rnd.Next(1)),
-                    PorteroElectrico = Convert.ToBoolean(rnd.Next(1)),
-                    ServicioSeguridad = Convert.ToBoolean(rnd.Next(1)),
-                    TV = Convert.ToBoolean(rnd.Next(1))
+                    Agua = Convert.ToBoolean(rnd.Next(2)),
+                    AireAcondicionado = Convert.ToBoolean(rnd.Next(2)),
+                    CalderaCentral = Convert.ToBoolean(rnd.Next(2)),
+                    CalderaIndividual = Convert.ToBoolean(rnd.Next(2)),
+                    Cloaca = Convert.ToBoolean(rnd.Next(2)),
+                    Internet = Convert.ToBoolean(rnd.Next(2)),
+                    Luz = Convert.ToBoolean(rnd.Next(2)),
+                    Gas = Convert.ToBoolean(rnd.Next(2)),
+                    Telefono = Convert.ToBoolean(rnd.Next(2)),
+                    Termotanque = Convert.ToBoolean(rnd.Next(2)),
+                    PorteroElectrico = Convert.ToBoolean(rnd.Next(2)),
+                    ServicioSeguridad = Convert.ToBoolean(rnd.Next(2)),
+                    TV = Convert.ToBoolean(rnd.Next(2))
                 };
 
                 prop.Dimensiones = new List<Dimensiones>{
@@ -151,10 +151,10 @@ namespace Ralsano.Test
             if (!string.IsNullOrEmpty(jsonData))
             {
                 dynamic jObject = JObject.Parse(jsonData);
-                // When jsonData is given, every key from searchTextParam to metrosCubiertosMax
-                // must be present, because each value is read without a null check. The boolean
-                // keys may be omitted.
-                sSearchTextParam = jObject["searchTextParam"].Value;
+                // When jsonData is given, every key from idBarrio to metrosCubiertosMax must be
+                // present, because each value is read without a null check. searchTextParam and
+                // the boolean keys may be omitted.
+                sSearchTextParam = jObject["searchTextParam"] == null ? string.Empty : jObject["searchTextParam"].Value;
                 // A value that fails to parse sets the variable to 0, not -1, so most numeric
                 // filters below treat it as not set.
                 int.TryParse(jObject["idBarrio"].ToString(), out nIdBarrio);
@@ -180,12 +180,12 @@ namespace Ralsano.Test
 
             if (!string.IsNullOrEmpty(sSearchTextParam))
             {
-                // Search text is matched as a substring of the comments, which are lowered first.
-                predicate = Helpers.PredicateBuilderHelper.And(predicate, i => i.Comentarios.ToLower().Contains(sSearchTextParam));
+                // Search text is matched as a substring of the comments; both are lowered first.
+                predicate = Helpers.PredicateBuilderHelper.And(predicate, i => i.Comentarios.ToLower().Contains(sSearchTextParam.ToLower()));
             }
 
-            // Only ids above 1 filter by area, and they are compared against IdCiudad.
-            if (nIdBarrio > 1)
+            // Only ids above 0 filter by area, and they are compared against IdCiudad.
+            if (nIdBarrio > 0)
             {
                 predicate = Helpers.PredicateBuilderHelper.And(predicate, i => i.IdCiudad.Equals(nIdBarrio));
             }
@@ -205,16 +205,16 @@ namespace Ralsano.Test
                 predicate = Helpers.PredicateBuilderHelper.And(predicate, i => i.CantidadAmbientes.Equals(nCantAmbientes));
             }
 
-            // The price range needs a positive maximum and a parsed currency. Both bounds are
+            // The price range needs a positive maximum and a positive currency id. Both bounds are
             // inclusive and the currency must match exactly.
-            if (nMinPrecio >= 0 && nMaxPrecio > 0 && nIdMoneda > -1)
+            if (nMinPrecio >= 0 && nMaxPrecio > 0 && nIdMoneda > 0)
             {
                 predicate = Helpers.PredicateBuilderHelper.And(predicate, i => i.Precio >= nMinPrecio && i.Precio <= nMaxPrecio && i.IdMoneda == nIdMoneda);
             }
 
             if (nMetrosCubiertosMax > 0)
             {
-                predicate = Helpers.PredicateBuilderHelper.And(predicate, i => i.MetrosCubiertos >= nMetrosCubiertosMax);
+                predicate = Helpers.PredicateBuilderHelper.And(predicate, i => i.MetrosCubiertos <= nMetrosCubiertosMax);
             }
 
             if (conGarage)
@@ -233,7 +233,8 @@ namespace Ralsano.Test
                 predicate = Helpers.PredicateBuilderHelper.And(predicate, i => i.IdEstadoAviso.Equals((int)estado));
             }
 
-            // The service flags are combined into serviciosPredicate.
+            // The service flags are combined into serviciosPredicate, applied to each listing's
+            // Servicios.
             var serviciosPredicate = Helpers.PredicateBuilderHelper.True<Servicios>();
 
             if (conAgua)
@@ -273,8 +274,10 @@ namespace Ralsano.Test
 
             // AsQueryable over a list runs the built expression in memory, and a new list is
             // returned.
+            var cumpleServicios = serviciosPredicate.Compile();
             return loteRegistros.AsQueryable()
                 .Where(predicate)
+                .Where(props => cumpleServicios(props.Servicios))
                 .Select(props => props).ToList();
         }
     }

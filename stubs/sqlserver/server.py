@@ -45,7 +45,7 @@ def translate(sql):
     sql = re.sub(r'\(\s*max\s*\)', '', sql, flags=re.I)
     sql = re.sub(r'\bscope_identity\(\)', 'last_insert_rowid()', sql, flags=re.I)
     sql = re.sub(r'@@ROWCOUNT', 'changes()', sql, flags=re.I)
-    sql = re.sub(r'\bSET\s+NOCOUNT\s+(ON|OFF)\s*;?', '', sql, flags=re.I)
+    sql = re.sub(r'\bSET\s+(NOCOUNT|IDENTITY_INSERT\s+\S+)\s+(ON|OFF)\s*;?', '', sql, flags=re.I)
     top = re.match(r'\s*SELECT\s+TOP\s*\(?\s*(\d+)\s*\)?', sql, flags=re.I)
     if top:
         sql = 'SELECT ' + sql[top.end():] + ' LIMIT ' + top.group(1)
