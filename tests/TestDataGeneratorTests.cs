@@ -14,7 +14,7 @@ namespace Ralsano.Tests
             for (int i = 0; i < lote.Count; i++)
                 lote[i].IdEstadoAviso = i % 2 == 0 ? (int)eEstadosAviso.ACTIVO : (int)eEstadosAviso.BAJA;
             // Una que cumple y tres que fallan por un solo criterio: superficie, agua y barrio.
-            var fijas = TestDataGenerator.CargarPropidades(4, true, 2, 3, 1, null, 2);
+            var fijas = TestDataGenerator.CargarPropiedades(4, true, 2, 3, 1, null, 2);
             foreach (var p in fijas)
             {
                 p.IdEstadoAviso = (int)eEstadosAviso.ACTIVO;

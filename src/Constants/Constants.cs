@@ -54,7 +54,7 @@ namespace Ralsano.Constants
 	 /// Listing state strings; each matches the name of an eEstadosAviso member, so comparisons
 	 /// against enum names depend on identical spelling.
 	 /// </summary>
-	 public static class EstadoAiso
+	 public static class EstadoAviso
     {
         public static string Activo
         {
@@ -88,7 +88,7 @@ namespace Ralsano.Constants
         public static string SortOption { get { return "SortOption"; } }
         public static string ActualPage { get { return "ActualPage"; } }
         public static string ActualPageSize { get { return "ActualPageSize"; } }
-        public static string EsAdminitracion { get { return "EsAdminitracion"; } }
+        public static string EsAdministracion { get { return "EsAdminitracion"; } }
         public static string DimensionesCasa { get { return "DimensionesCasa"; } }
         public static string ImagenesGet { get { return "imagenesGet"; } }
     }

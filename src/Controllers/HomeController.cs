@@ -50,7 +50,7 @@ namespace Ralsano.Controllers
 
 		#region Prototipo de Propiedades
 
-		private List<Propiedades> CargarPropidades(int cant, bool destacadas, eTipoAviso tipo)
+		private List<Propiedades> CargarPropiedades(int cant, bool destacadas, eTipoAviso tipo)
 		{
 			var propiedades = new List<Propiedades>();
 

@@ -14,7 +14,7 @@ namespace Ralsano.Controllers
         private const int CANTREG_X_PAG_DEFAULT = 3;
 
         /// <summary>
-        /// Este metodo es para procesar la vista de ProperitesList (grupo de subLayout's con los propiedades, combo de selección de operacion y filtros)
+        /// Este metodo es para procesar la vista de PropertiesList (grupo de subLayout's con los propiedades, combo de selección de operacion y filtros)
         /// </summary>
         /// <param name="sortOption"></param>
         /// <param name="page"></param>
@@ -73,13 +73,13 @@ namespace Ralsano.Controllers
             }
 
             //Paginado de los datos 
-            IPagedList<Propiedades> paginatedLisPropiedades = null;
-            paginatedLisPropiedades = lstPropiedades.ToList().ToPagedList(actualPage, actualPageSize);
+            IPagedList<Propiedades> paginatedListaPropiedades = null;
+            paginatedListaPropiedades = lstPropiedades.ToList().ToPagedList(actualPage, actualPageSize);
 
             //Cargo el ViewModel con el paginado
             var oViewModel = new PropertiesListViewModel()
             {
-                ListaDePropiedades = paginatedLisPropiedades,
+                ListaDePropiedades = paginatedListaPropiedades,
                 Combos = combos
             };
 
@@ -160,13 +160,13 @@ namespace Ralsano.Controllers
             }
 
             //Paginado de los datos 
-            IPagedList<Propiedades> paginatedLisPropiedades = null;
-            paginatedLisPropiedades = lstPropiedades.ToPagedList(actualPage, actualPageSize);
+            IPagedList<Propiedades> paginatedListaPropiedades = null;
+            paginatedListaPropiedades = lstPropiedades.ToPagedList(actualPage, actualPageSize);
 
             //Cargo el ViewModel con el paginado
             var oViewModel = new PropertiesListViewModel()
             {
-                ListaDePropiedades = paginatedLisPropiedades,
+                ListaDePropiedades = paginatedListaPropiedades,
                 Combos = combos
             };
 
@@ -237,13 +237,13 @@ namespace Ralsano.Controllers
             }
 
             //Paginado de los datos 
-            IPagedList<Propiedades> paginatedLisPropiedades = null;
-            paginatedLisPropiedades = lstPropiedades.ToPagedList(actualPage, actualPageSize);
+            IPagedList<Propiedades> paginatedListaPropiedades = null;
+            paginatedListaPropiedades = lstPropiedades.ToPagedList(actualPage, actualPageSize);
 
             //Cargo el ViewModel con el paginado
             var oViewModel = new PropertiesListViewModel()
             {
-                ListaDePropiedades = paginatedLisPropiedades,
+                ListaDePropiedades = paginatedListaPropiedades,
                 Combos = combos
             };
 
@@ -278,7 +278,7 @@ namespace Ralsano.Controllers
             Session[Constants.SessionNames.SortOption] = null;
             Session[Constants.SessionNames.ActualPage] = null;
             Session[Constants.SessionNames.ActualPageSize] = null;
-            Session[Constants.SessionNames.EsAdminitracion] = null;
+            Session[Constants.SessionNames.EsAdministracion] = null;
 
             var lstPropiedades = GetAllListaPropiedades();
 
@@ -318,13 +318,13 @@ namespace Ralsano.Controllers
             lstPropiedades = lstPropiedades.OrderByDescending(p => p.EsDestacado == true);
 
             //Paginado de los datos 
-            IPagedList<Propiedades> paginatedLisPropiedades = null;
-            paginatedLisPropiedades = lstPropiedades.ToPagedList(actualPage, actualPageSize);
+            IPagedList<Propiedades> paginatedListaPropiedades = null;
+            paginatedListaPropiedades = lstPropiedades.ToPagedList(actualPage, actualPageSize);
 
             //Cargo el ViewModel con el paginado
             var oViewModel = new PropertiesListViewModel()
             {
-                ListaDePropiedades = paginatedLisPropiedades,
+                ListaDePropiedades = paginatedListaPropiedades,
                 Combos = combos
             };
 
@@ -352,7 +352,7 @@ namespace Ralsano.Controllers
             Session[Constants.SessionNames.SortOption] = null;
             Session[Constants.SessionNames.ActualPage] = null;
             Session[Constants.SessionNames.ActualPageSize] = null;
-            Session[Constants.SessionNames.EsAdminitracion] = null;
+            Session[Constants.SessionNames.EsAdministracion] = null;
 
             var lstPropiedades = GetAllListaPropiedadesAdministracion();
 
@@ -393,13 +393,13 @@ namespace Ralsano.Controllers
             lstPropiedades = lstPropiedades.OrderByDescending(p => p.EsDestacado == true);
 
             //Paginado de los datos 
-            IPagedList<Propiedades> paginatedLisPropiedades = null;
-            paginatedLisPropiedades = lstPropiedades.ToPagedList(actualPage, actualPageSize);
+            IPagedList<Propiedades> paginatedListaPropiedades = null;
+            paginatedListaPropiedades = lstPropiedades.ToPagedList(actualPage, actualPageSize);
 
             //Cargo el ViewModel con el paginado
             var oViewModel = new PropertiesListViewModel()
             {
-                ListaDePropiedades = paginatedLisPropiedades,
+                ListaDePropiedades = paginatedListaPropiedades,
                 Combos = combos
             };
 
@@ -562,8 +562,8 @@ namespace Ralsano.Controllers
 
         private IEnumerable<SelectListItem> GetCiudades()
         {
-            CiudadController CiudadController = new CiudadController();
-            return CiudadController.ObtenerListaCiudades();
+            CiudadController ciudadController = new CiudadController();
+            return ciudadController.ObtenerListaCiudades();
         }
 
         private IEnumerable<SelectListItem> GetTiposMonedas()

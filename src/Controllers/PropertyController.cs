@@ -12,7 +12,7 @@ namespace Ralsano.Controllers
     public class PropertyController : Controller
     {
         /// <summary>
-        /// Gurada la propiedad en la base de datos.
+        /// Guarda la propiedad en la base de datos.
         /// </summary>
         /// <param name="oProperty"></param>
         /// <returns></returns>

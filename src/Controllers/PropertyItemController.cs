@@ -18,7 +18,7 @@ namespace Ralsano.Controllers
         {
             Session[SessionNames.ActualPage] = page;
             Session[SessionNames.ActualPageSize] = pageSize;
-            Session[SessionNames.EsAdminitracion] = esAdmin;
+            Session[SessionNames.EsAdministracion] = esAdmin;
 
             return PartialView("~/Views/Property/PropertyItem.cshtml", prop);
         }
@@ -27,7 +27,7 @@ namespace Ralsano.Controllers
         {
             Session[SessionNames.ActualPage] = page;
             Session[SessionNames.ActualPageSize] = pageSize;
-            Session[SessionNames.EsAdminitracion] = esAdmin;
+            Session[SessionNames.EsAdministracion] = esAdmin;
 
             return PartialView("~/Views/Property/PropertyItemAdmin.cshtml", prop);
         }

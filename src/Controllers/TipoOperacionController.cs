@@ -12,9 +12,9 @@ namespace Ralsano.Controllers
         [HttpGet]
         public IEnumerable<SelectListItem> ObtenerListaTipoOperacion()
         {
-            using (var seaccion = new RalsaNoDBEntities())
+            using (var db = new RalsaNoDBEntities())
             {
-                var query = seaccion.TipoAviso.Select(a => new { IdTipoAviso = a.IdTipoAviso, Descripcion = a.Descripcion });
+                var query = db.TipoAviso.Select(a => new { IdTipoAviso = a.IdTipoAviso, Descripcion = a.Descripcion });
                 return new SelectList(query.ToList(), "IdTipoAviso", "Descripcion");
             }
         }

@@ -11,9 +11,9 @@ namespace Ralsano.Controllers
         [HttpGet]
         public IEnumerable<SelectListItem> ObtenerListaTipoPropiedad()
         {
-            using (var seaccion = new RalsaNoDBEntities())
+            using (var db = new RalsaNoDBEntities())
             {
-                var query = seaccion.TipoPropiedad.Select(a => new { IdTipoPropiedad = a.IdTipoPropiedad, Descripcion = a.Descripcion });
+                var query = db.TipoPropiedad.Select(a => new { IdTipoPropiedad = a.IdTipoPropiedad, Descripcion = a.Descripcion });
                 return new SelectList(query.ToList(), "IdTipoPropiedad", "Descripcion");
             }
         }

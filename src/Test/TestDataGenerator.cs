@@ -24,7 +24,7 @@ namespace Ralsano.Test
         /// and gets one bedroom dimension and one main image. A cant of zero or less returns an
         /// empty list.
         /// </summary>
-        internal static List<Propiedades> CargarPropidades(int cant, Boolean destacadas, int cantBanos, int cantAmbientes, int? cantCocheras, bool? conPileta, int? cantDormitorios)
+        internal static List<Propiedades> CargarPropiedades(int cant, Boolean destacadas, int cantBanos, int cantAmbientes, int? cantCocheras, bool? conPileta, int? cantDormitorios)
         {
             int anchoDormitorio = 4, largoDormitorio = 5;
             int count=0;
@@ -115,10 +115,10 @@ namespace Ralsano.Test
 
             // Upper bounds are exclusive here too, so baths, rooms and bedrooms come out 0..9 and
             // garages 0..3.
-            registros.AddRange(CargarPropidades(rnd.Next(20),true, rnd.Next(MAX_BANOS),rnd.Next(MAX_AMBIENTES),rnd.Next(MAX_CANT_COCHERAS),null,rnd.Next(MAX_CANT_DORMITORIOS)));
-            registros.AddRange(CargarPropidades(rnd.Next(20), false, rnd.Next(MAX_BANOS), rnd.Next(MAX_AMBIENTES), rnd.Next(MAX_CANT_COCHERAS), null, rnd.Next(MAX_CANT_DORMITORIOS)));
-            registros.AddRange(CargarPropidades(rnd.Next(20), false, rnd.Next(MAX_BANOS), rnd.Next(MAX_AMBIENTES), null,null, null));
-            registros.AddRange(CargarPropidades(rnd.Next(20), true, rnd.Next(MAX_BANOS), rnd.Next(MAX_AMBIENTES), rnd.Next(MAX_CANT_COCHERAS), true, rnd.Next(MAX_CANT_DORMITORIOS)));
+            registros.AddRange(CargarPropiedades(rnd.Next(20),true, rnd.Next(MAX_BANOS),rnd.Next(MAX_AMBIENTES),rnd.Next(MAX_CANT_COCHERAS),null,rnd.Next(MAX_CANT_DORMITORIOS)));
+            registros.AddRange(CargarPropiedades(rnd.Next(20), false, rnd.Next(MAX_BANOS), rnd.Next(MAX_AMBIENTES), rnd.Next(MAX_CANT_COCHERAS), null, rnd.Next(MAX_CANT_DORMITORIOS)));
+            registros.AddRange(CargarPropiedades(rnd.Next(20), false, rnd.Next(MAX_BANOS), rnd.Next(MAX_AMBIENTES), null,null, null));
+            registros.AddRange(CargarPropiedades(rnd.Next(20), true, rnd.Next(MAX_BANOS), rnd.Next(MAX_AMBIENTES), rnd.Next(MAX_CANT_COCHERAS), true, rnd.Next(MAX_CANT_DORMITORIOS)));
 
             return registros;
         }
@@ -131,8 +131,8 @@ namespace Ralsano.Test
             var registros = new List<Propiedades>();
             var rnd = new System.Random();
 
-            registros.AddRange(CargarPropidades(rnd.Next(20), true, rnd.Next(MAX_BANOS), rnd.Next(MAX_AMBIENTES), rnd.Next(MAX_CANT_COCHERAS), null, rnd.Next(MAX_CANT_DORMITORIOS)));
-            registros.AddRange(CargarPropidades(rnd.Next(20), true, rnd.Next(MAX_BANOS), rnd.Next(MAX_AMBIENTES), rnd.Next(MAX_CANT_COCHERAS), false, rnd.Next(MAX_CANT_DORMITORIOS)));
+            registros.AddRange(CargarPropiedades(rnd.Next(20), true, rnd.Next(MAX_BANOS), rnd.Next(MAX_AMBIENTES), rnd.Next(MAX_CANT_COCHERAS), null, rnd.Next(MAX_CANT_DORMITORIOS)));
+            registros.AddRange(CargarPropiedades(rnd.Next(20), true, rnd.Next(MAX_BANOS), rnd.Next(MAX_AMBIENTES), rnd.Next(MAX_CANT_COCHERAS), false, rnd.Next(MAX_CANT_DORMITORIOS)));
             
             return registros;
         }
