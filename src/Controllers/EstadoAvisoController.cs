@@ -26,9 +26,9 @@ namespace Ralsano.Controllers
             {
                 // The extra row exists only in memory and is never added to the context.
                 EstadosAviso todosItem = new EstadosAviso();
-                todosItem.IdEstado = 0;
+                todosItem.IdEstado = (int)eEstadosAviso.TODOS;
                 todosItem.Descripcion = "Todos";
-                return new SelectList(db.EstadosAviso.Select(a => a).AsEnumerable().InsertaFila(todosItem).ToList(),
+                return new SelectList(db.EstadosAviso.AsEnumerable().InsertaFila(todosItem).ToList(),
                     "IdEstado", "Descripcion");
             }
         }

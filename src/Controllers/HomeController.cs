@@ -42,8 +42,8 @@ namespace Ralsano.Controllers
 			_log.Info("Trayendo propiedades destacadas");
 			PropertyController ctrl = new PropertyController();
 
-			// Featured properties are requested for the single id 1.
-			var propiedades = ctrl.GetAllListaPropiedadesDestacadas(new int[] { 1 });
+			// Featured properties are requested for the active state only.
+			var propiedades = ctrl.GetAllListaPropiedadesDestacadas((int)eEstadosAviso.ACTIVO);
 
 			return PartialView("~/Views/Sublayouts/PropertiesSection.cshtml", propiedades);
 		}
@@ -62,9 +62,7 @@ namespace Ralsano.Controllers
 				propiedad.EsDestacado = destacadas;
 				// Prices rise in steps of 50000: item 1 costs 50000, item 3 costs 150000.
 				propiedad.Precio = 50000 * i;
-				// Parsing the enum's own name back gives the same value as casting tipo directly,
-				// e.g. a tipo of value 2 stores 2.
-				propiedad.IdTipoAviso = (int)Enum.Parse(typeof(eTipoAviso), tipo.ToString());
+				propiedad.IdTipoAviso = (int)tipo;
 				propiedad.Titulo = String.Format("Casa {0} ambientes Nº {0}.", i.ToString());
 				propiedades.Add(propiedad);
 			} //Fin for (int i = 1; i <= cant; i++)

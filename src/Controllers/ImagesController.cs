@@ -76,7 +76,7 @@ namespace Ralsano.Controllers
                         img.ServerPath = dbPath.Replace('\\', '/');
                         // The form field whose key matches PrincipalImage marks the main photo;
                         // every other image keeps the default EsPrincipal value.
-                        if (file == global::Ralsano.Constants.ImagesSection.PrincipalImage)
+                        if (file == ImagesSection.PrincipalImage)
                         {
                             img.EsPrincipal = true;
                         }
@@ -144,7 +144,7 @@ namespace Ralsano.Controllers
                     Imagenes img = new Imagenes();
                     img.IdPropiedad = IdPropiedad;
                     img.ServerPath = dbPath.Replace('\\', '/');
-                    if (file == global::Ralsano.Constants.ImagesSection.PrincipalImage)
+                    if (file == ImagesSection.PrincipalImage)
                     {
                         img.EsPrincipal = true;
                     }
@@ -227,13 +227,13 @@ namespace Ralsano.Controllers
             // change size proportially depending on width or height
             else if (Height != 0)
             {
-                destWidth = (float)(Height * sourceWidth) / sourceHeight;
+                destWidth = Height * sourceWidth / sourceHeight;
                 destHeight = Height;
             }
             // depending on width difference between original and new width, apply width difference to all other dimensions
             else
             {
-                destWidth = Width; destHeight = (float)(sourceHeight * Width / sourceWidth);
+                destWidth = Width; destHeight = sourceHeight * Width / sourceWidth;
             }
             // The fractional size is cut off by the int cast, so 624.9 pixels becomes 624.
             Bitmap bmPhoto = new Bitmap((int)destWidth, (int)destHeight, PixelFormat.Format32bppPArgb);

@@ -447,7 +447,7 @@ namespace Ralsano.Controllers
                 PropertyController propController = new PropertyController();
 
                 //Busco el estado propiedad "Visible"
-                lstPropiedades = propController.GetAllListaPropiedades(new int[] { 1 });
+                lstPropiedades = propController.GetAllListaPropiedades((int)eEstadosAviso.ACTIVO);
 
                 //Guardo la lista de todas las propiedades en .. Session[Constants.SessionNames.ListaPropiedades]
                 Session[Constants.SessionNames.ListaPropiedades] = lstPropiedades;

@@ -54,10 +54,10 @@ namespace Ralsano.Controllers
                 foreach (int estado in estados)
                     filter = filter.Or(prop => prop.IdEstadoAviso.Equals(estado));
 
-                return context.Propiedades.Where(filter).Select(props => props).ToList();
+                return context.Propiedades.Where(filter).ToList();
             }
 
-            return context.Propiedades.Select(prop => prop);
+            return context.Propiedades;
         }
 
         /// <summary>
@@ -79,10 +79,10 @@ namespace Ralsano.Controllers
 
                 filter = filter.And(prop => prop.EsDestacado == true);
 
-                return context.Propiedades.Where(filter).Select(props => props).ToList();
+                return context.Propiedades.Where(filter).ToList();
             }
 
-            return context.Propiedades.Where(p => p.EsDestacado == true).Select(prop => prop);
+            return context.Propiedades.Where(p => p.EsDestacado == true);
         }
 
         [HttpGet]
@@ -243,7 +243,7 @@ namespace Ralsano.Controllers
                 filter = filter.And(i => i.Servicios.AireAcondicionado == true);
             }
 
-            return context.Propiedades.Where(filter).Select(props => props).ToList();
+            return context.Propiedades.Where(filter).ToList();
         }
     }
 }

@@ -277,8 +277,7 @@ namespace Ralsano.Test
             var cumpleServicios = serviciosPredicate.Compile();
             return loteRegistros.AsQueryable()
                 .Where(predicate)
-                .Where(props => cumpleServicios(props.Servicios))
-                .Select(props => props).ToList();
+                .Where(props => cumpleServicios(props.Servicios)).ToList();
         }
     }
 
